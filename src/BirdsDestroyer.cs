@@ -39,7 +39,7 @@ public class BirdsDestroyer : MonoBehaviour
 
     void DoBirdClick(GameObject target, EduUtils.Events.MouseEventType type)
     {
-        if (type == EduUtils.Events.MouseEventType.CLICKED && main.canClick)
+        if (type == EduUtils.Events.MouseEventType.CLICK && main.canClick)
         {
             ObjectSequence tSequence = target.GetComponent<ObjectSequence>();
             // A child named "bird" is a target to avoid; any other child is a target to

@@ -8,7 +8,6 @@ using EduUtils.Events;
 using EduUtils.Sound;
 using EduUtils.Visual;
 using EduUtils.Interface;
-using UnityEngine.UI;
 using DG.Tweening;
 
 
@@ -105,7 +104,7 @@ public class Count30GameScritp : MainGameScript {
 	}
 
 	void DoRelisten( GameObject target, MouseEventType type){
-		if(type == MouseEventType.MouseClickEnd){
+		if(type == MouseEventType.CLICK){
 			if(canClick){
 				// SearchedNumber is 1-based, so the clip for N is at index N-1. Clips must hold at
 				// least 30 entries.
@@ -205,7 +204,7 @@ public class Count30GameScritp : MainGameScript {
 	
 
 	void DoNumberClick(GameObject target, MouseEventType type){
-		if(type == MouseEventType.MouseClickEnd){
+		if(type == MouseEventType.CLICK){
 			if(canClick){
 
 				int clickedIndex = System.Array.IndexOf(NumberPad, target);

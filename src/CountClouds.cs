@@ -79,7 +79,7 @@ public class CountClouds : MainGameScript {
 
     private void OkButtonClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             //CHECK THE RESULT
             int aNrResult = 0;
@@ -148,7 +148,7 @@ public class CountClouds : MainGameScript {
         {
             return;
         }
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             sManager.Play(clickFXClip);
             mathNumber.gameObject.SetActive(false);
@@ -157,7 +157,7 @@ public class CountClouds : MainGameScript {
 
     private void ANumberClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             SelectMathNumber(target, target.transform.GetChild(0).gameObject.GetComponent<ObjectSequence>());
         }
@@ -165,7 +165,7 @@ public class CountClouds : MainGameScript {
 
     private void BNumberClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             SelectMathNumber(target, target.transform.GetChild(0).gameObject.GetComponent<ObjectSequence>());
         }
@@ -173,7 +173,7 @@ public class CountClouds : MainGameScript {
 
     private void ResultNumberClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             SelectMathNumber(target, target.transform.GetChild(0).gameObject.GetComponent<ObjectSequence>());
         }
@@ -212,7 +212,7 @@ public class CountClouds : MainGameScript {
             return;
         }
         // A digit is placed only into an empty slot. The eraser must clear a filled slot first.
-        if (type == MouseEventType.MouseDown && canClick && !mathNumber.gameObject.activeSelf)
+        if (type == MouseEventType.DOWN && canClick && !mathNumber.gameObject.activeSelf)
         {
             int index = System.Array.IndexOf(numbersToClick, target);
             // Number 0 is refused for slots whose name contains "1", so a leading zero cannot be

@@ -5,11 +5,9 @@ using System.Linq;
 using DG.Tweening;
 using EduUtils;
 using EduUtils.Events;
-using EduUtils.Extensions;
 using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Sound;
-using EduUtils.Tween;
 using EduUtils.Visual;
 using UnityEngine;
 
@@ -219,7 +217,7 @@ public class FishingGameScript : MainGameScript
 
     private void DoFishClick(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.PointerDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             int targetIndex = Array.IndexOf(FishObjects, target);
             sManager.Play(ClickFXClip);

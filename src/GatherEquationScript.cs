@@ -124,7 +124,7 @@ public class GatherEquationScript : MainGameScript
     /// </summary>
     void DoResset(GameObject target, EduUtils.Events.MouseEventType type)
     {
-        if (type == EduUtils.Events.MouseEventType.CLICKED && canClick)
+        if (type == EduUtils.Events.MouseEventType.CLICK && canClick)
         {
             sManager.Play(clickFXClip);
             numIndex = 0;
@@ -241,7 +241,7 @@ public class GatherEquationScript : MainGameScript
     /// </summary>
     void TypeResult(GameObject target, EduUtils.Events.MouseEventType type)
     {
-        if (type == EduUtils.Events.MouseEventType.CLICKED && canClick)
+        if (type == EduUtils.Events.MouseEventType.CLICK && canClick)
         {
             int targetIndex = System.Array.IndexOf(NumPad, target);
             sManager.Play(clickFXClip);

@@ -165,7 +165,7 @@ public class GlobeController : MonoBehaviour
     /// <param name="type">The mouse event type performed (Up,Down,Moved)</param>
     private void SelectColliderClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.Up && mainScript.canClick && canSelectColliderClick)
+        if (type == MouseEventType.UP && mainScript.canClick && canSelectColliderClick)
         {
             // The globe's index comes from the parent object's name after the first underscore, so
             // select colliders must sit under objects named like "Globe_3"; any other name makes
@@ -309,7 +309,7 @@ public class GlobeController : MonoBehaviour
     void PartClicked(GameObject target, MouseEventType type)
     {
         // Only Up events count, so pressing and dragging off the part sends nothing.
-        if (type == MouseEventType.Up && isPlayersGlobe && mainScript.canClick && canPartClick)
+        if (type == MouseEventType.UP && isPlayersGlobe && mainScript.canClick && canPartClick)
         {
             // Enable the marking on clicked part
             target.GetComponent<SpriteRenderer>().enabled = true;

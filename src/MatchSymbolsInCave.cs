@@ -126,7 +126,7 @@ public class MatchSymbolsInCave : MainGameScript {
 
     private void RockClicked(GameObject target, MouseEventType type)
     {
-        if (type == MouseEventType.MouseDown && canClick)
+        if (type == MouseEventType.DOWN && canClick)
         {
             // The first click only selects a rock and tints it. Clicking the selected rock again
             // deselects it without costing a life.

@@ -230,7 +230,7 @@ public class MathEquationGame : MainGameScript {
     }
 
     private void DoClick(GameObject target, MouseEventType type) {
-        if (type == MouseEventType.MouseDown && canClick) {
+        if (type == MouseEventType.DOWN && canClick) {
 
             int targetIndex = Array.IndexOf(Numbers, target);
 

@@ -4,7 +4,6 @@ using EduUtils.GameUtil;
 using EduUtils.Interface;
 using EduUtils.Sound;
 using EduUtils.Visual;
-using EduUtils.Visual.Themes;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -270,7 +269,7 @@ public class MathTreesCalculation : MainGameScript {
 
     void DoAnswerClick(GameObject target, MouseEventType type) {
 
-        if (type == MouseEventType.MouseDown && canClick) {
+        if (type == MouseEventType.DOWN && canClick) {
 
             int targetIndex = Array.IndexOf(TreesNumbers, target);
             sManager.Play(ClickFXClip);

@@ -30,7 +30,7 @@ public class ObstacleController : MonoBehaviour
 
     void DoObstacleClick(ObjectSequence target, EduUtils.Events.MouseEventType type)
     {
-        if (type == EduUtils.Events.MouseEventType.CLICKED)
+        if (type == EduUtils.Events.MouseEventType.CLICK)
         {
             main.sManager.Play(main.BadFXClip);
             Debug.Log("Bad!");

@@ -6,9 +6,7 @@ using DG.Tweening;
 using EduUtils;
 using EduUtils.GameUtil;
 using EduUtils.Sound;
-using EduUtils.Tween;
 using EduUtils.Visual;
-using EduUtils.Extensions;
 using UnityEngine;
 using EduUtils.Events;
 using EduUtils.Interface;
@@ -94,7 +92,7 @@ public class SphereNumberGame : MainGameScript {
         
         // Draws an index into the animal sequence's children, so the upper bound is the last valid
         // child index.
-        AnimalRnd = new Randomizer(0,AnimalSequence.SavedComponents.Length - 1,true);
+        AnimalRnd = new Randomizer(0,AnimalSequence.children.Length - 1,true);
         // Sphere numbers are drawn from 10 to 30; UsedNumbers keeps growing across rounds, so a
         // number is never shown twice in one game.
         NumberRandom= new Randomizer(10, 30, true);
@@ -171,7 +169,7 @@ public class SphereNumberGame : MainGameScript {
 
     private void DoSphereClick(ObjectSequence target, MouseEventType type)
     {
-        if (type == MouseEventType.PointerDown && CanClick)
+        if (type == MouseEventType.DOWN && CanClick)
         {
             // Assumes SphereSequence and Numbers line up index by index, and Glow as well for the
             // winning sphere.

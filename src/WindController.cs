@@ -6,7 +6,6 @@ using EduUtils.Events;
 using EduUtils.Visual;
 using EduUtils.GameUtil;
 using DG.Tweening;
-using UnityEngine.SceneManagement;
 
 /// <summary>
 /// The player moves the three winds onto the map, and Check scores the round into the bar. The game

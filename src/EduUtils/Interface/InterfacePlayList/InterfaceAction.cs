@@ -1,0 +1,9 @@
+namespace EduUtils.Interface.InterfacePlayList
+{
+    /// <summary>
+    /// An entry of the play list, as IInterfaceActionNameParser receives it.
+    /// </summary>
+    public class InterfaceAction
+    {
+    }
+}
