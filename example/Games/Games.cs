@@ -1,0 +1,13 @@
+using System;
+using System.Collections.Generic;
+
+/// <summary>
+/// The games the example can start, by the name of the class Unity would start.
+/// </summary>
+public static class Games
+{
+    public static readonly Dictionary<string, Action> All = new Dictionary<string, Action>
+    {
+        ["MatchSymbolsInCave"] = () => CaveGame.Build(),
+    };
+}
