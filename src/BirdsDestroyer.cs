@@ -42,9 +42,9 @@ public class BirdsDestroyer : MonoBehaviour
         if (type == EduUtils.Events.MouseEventType.CLICK && main.canClick)
         {
             ObjectSequence tSequence = target.GetComponent<ObjectSequence>();
-            // A child named "bird" is a target to avoid; any other child is a target to
-            // photograph. The collider is turned off so the same object cannot be penalised twice.
-            if (tSequence.CurrentChild.name.Contains("bird"))
+            // A child named "bird" is a target to photograph; any other child is a target to
+            // avoid. The collider is turned off so the same object cannot be penalised twice.
+            if (!tSequence.CurrentChild.name.Contains("bird"))
             {
                 Debug.Log("Bad!");
                 main.sManager.Play(main.BadFXClip);

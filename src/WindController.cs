@@ -276,7 +276,7 @@ public class WindController : MainGameScript
     void SetScalingBarValue(int thisPercent)
     {
         // On the first round (Asked 0) the value is set, and on later rounds it is added. A score
-        // of 100 followed by 150 gives 0.4 + 0.5 = 0.9. Totals not listed, such as 0, leave
+        // of 100 followed by 150 gives 0.4 + 0.6 = 1.0. Totals not listed, such as 0, leave
         // scaleIndex unchanged.
         switch(thisPercent)
         {
@@ -343,11 +343,11 @@ public class WindController : MainGameScript
             case 150:
                 if (Asked >= 1)
                 {
-                    scaleIndex += 0.5f;
+                    scaleIndex += 0.6f;
                 }
                 else
                 {
-                    scaleIndex = 0.5f;
+                    scaleIndex = 0.6f;
                 }
                 break;
         }

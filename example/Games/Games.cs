@@ -8,6 +8,9 @@ public static class Games
 {
     public static readonly Dictionary<string, Action> All = new Dictionary<string, Action>
     {
+        ["MainScript"] = () => PhotoGame.Build(),
+        ["CloudController"] = () => StormGame.Build(),
+        ["WindController"] = () => WindsGame.Build(),
         ["MatchSymbolsInCave"] = () => CaveGame.Build(),
     };
 }
