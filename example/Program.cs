@@ -20,8 +20,8 @@ public static class Program
         }
         Host.Clear();
         Games.All[args[0]]();
-        Host.Step();
         Console.WriteLine("started " + args[0] + "; " + Usage);
+        Host.Step();
         string line;
         while ((line = Console.ReadLine()) != null)
         {

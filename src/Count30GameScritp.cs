@@ -43,7 +43,7 @@ public class Count30GameScritp : MainGameScript {
 	/// and restored later.
 	/// </summary>
 	Vector3[] NumberIntiPositions;
-	public int SearchedNumber = 1;
+	public int SearchedNumber = 0;
     /// <summary>
     /// Index of the last button clicked; a repeat click on the same button is ignored. Reset to -1
     /// when a round ends.
@@ -144,8 +144,8 @@ public class Count30GameScritp : MainGameScript {
             secondIndex++;
         }
 
-		// The first round counts up, so the first call after SearchedNumber = 1 asks for 2; at the
-		// round change it is reset to 0, so the next call asks for 1.
+		// The first round counts up, so the first call after SearchedNumber = 0 asks for 1; at the
+		// round change it is reset to 0 again.
 		if(levelIndex == 0){
 			SearchedNumber++;
 		}else{

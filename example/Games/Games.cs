@@ -11,6 +11,10 @@ public static class Games
         ["MainScript"] = () => PhotoGame.Build(),
         ["CloudController"] = () => StormGame.Build(),
         ["WindController"] = () => WindsGame.Build(),
+        ["Count30GameScritp"] = () => Count30Game.Build(),
+        ["SphereNumberGame"] = () => SphereGame.Build(),
+        ["FishingGameScript"] = () => FishingGame.Build(),
+        ["GatherEquationScript"] = () => GatherGame.Build(),
         ["MatchSymbolsInCave"] = () => CaveGame.Build(),
     };
 }
