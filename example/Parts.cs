@@ -43,7 +43,7 @@ public static class Parts
         return lives;
     }
 
-    /// <summary>A sequence of looks named "0".."n-1", each with a sprite; look adds to each.</summary>
+    /// <summary>A sequence of looks named "0".."n-1", each with a sprite, the first one shown; look adds to each.</summary>
     public static ObjectSequence Sequence(string name, Transform parent, int looks, float x = 0, float y = 0, Action<GameObject> look = null)
     {
         ObjectSequence sequence = Obj<ObjectSequence>(name, parent, x, y);
@@ -51,6 +51,7 @@ public static class Parts
         {
             GameObject child = Obj(i.ToString(), sequence.transform);
             child.AddComponent<SpriteRenderer>();
+            child.SetActive(i == 0);
             look?.Invoke(child);
         }
         return sequence;

@@ -23,10 +23,10 @@ public class MathTreesCalculation : MainGameScript {
     public AudioClip ClickFX, GoodFX, BadFX;
 
     /// <summary>
-    /// 0 means "a - b" and any other value means "a - b - c". The default of 1 starts with the
-    /// two-subtraction form unless the Inspector sets it to 0.
+    /// 0 means "a - b" and any other value means "a - b - c". The default of 0 starts with the
+    /// one-subtraction form; after the third answer it becomes 1.
     /// </summary>
-    public int equationIndex = 1;
+    public int equationIndex = 0;
     public LifeHUD lifeHud;
     public ObjectSequence Equation;
     public GameObject[] Shovels;

@@ -15,6 +15,9 @@ public static class Games
         ["SphereNumberGame"] = () => SphereGame.Build(),
         ["FishingGameScript"] = () => FishingGame.Build(),
         ["GatherEquationScript"] = () => GatherGame.Build(),
+        ["MathEquationGame"] = () => TreeSumsGame.Build(),
+        ["MathTreesCalculation"] = () => ShovelGame.Build(),
+        ["CountClouds"] = () => CloudsGame.Build(),
         ["MatchSymbolsInCave"] = () => CaveGame.Build(),
     };
 }
