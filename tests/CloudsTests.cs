@@ -75,8 +75,9 @@ public class CloudsTests : Play
         Fill("bSlot", 3);
         Tap(Find("n4"));
         Assert.Equal(3, Digit(Find("bSlot")));
-        Fill("result1Slot", 0);
-        Assert.False(Filled(Find("result1Slot")));
+        string tens = Find("a1Slot") != null ? "a1Slot" : "result1Slot";
+        Fill(tens, 0);
+        Assert.False(Filled(Find(tens)));
     }
 
     [Fact]

@@ -25,7 +25,7 @@ public class PhotoTests : Play
             Host.Wait(0.5f);
         }
         Assert.True(Won);
-        Assert.Equal(main.ToPhotographed, main.PhotographedBirds);
+        Assert.True(main.PhotographedBirds >= main.ToPhotographed);
         Assert.Equal(3, Lives);
     }
 

@@ -19,5 +19,9 @@ public static class Games
         ["MathTreesCalculation"] = () => ShovelGame.Build(),
         ["CountClouds"] = () => CloudsGame.Build(),
         ["MatchSymbolsInCave"] = () => CaveGame.Build(),
+        ["GlobeGame"] = () => GlobesGame.Build(),
+        ["WormController"] = () => WormGame.Build(),
+        ["ButterflyTycoon"] = () => CatGame.Build(),
+        ["CandyCrushGrid"] = () => Match3Pieces.Build(),
     };
 }
