@@ -64,7 +64,7 @@ namespace DG.Tweening
             return DOTween.Run(t, duration, () => { float s = t.localScale.x; return e => t.localScale = new Vector3(s + (end - s) * e, t.localScale.y, t.localScale.z); });
         }
 
-        /// <summary>Turns about z from the current angle to end.z, the long way when asked.</summary>
+        /// <summary>Turns about z from the current angle to end.z, beyond 360 degrees if need be.</summary>
         public static Tween DORotate(this Transform t, Vector3 end, float duration, RotateMode mode)
         {
             return DOTween.Run(t, duration, () => { float s = t.rotation.eulerAngles.z; return e => t.rotation = Quaternion.Euler(0, 0, s + (end.z - s) * e); });

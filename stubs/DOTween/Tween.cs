@@ -10,7 +10,7 @@ namespace DG.Tweening
 
     public enum LoopType { Restart, Yoyo }
 
-    public enum RotateMode { Fast, FastBeyond360 }
+    public enum RotateMode { FastBeyond360 }
 
     /// <summary>Moves one value of its target from the value at its start (after the delay) to
     /// its end, frame by frame. An unset ease eases out.</summary>

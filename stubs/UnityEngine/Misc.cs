@@ -13,11 +13,10 @@ namespace UnityEngine
         public string sortingLayerName = "Default";
     }
 
+    /// <summary>Plays nothing: the stand-in draws nothing.</summary>
     public class Animator : Behaviour
     {
-        public string state;
-
-        public void Play(string stateName) { state = stateName; }
+        public void Play(string stateName) { }
     }
 
     /// <summary>Alive for main.duration seconds after it wakes.</summary>
@@ -76,7 +75,6 @@ namespace UnityEngine
         internal static double now;
 
         public static float deltaTime { get; internal set; }
-        public static float time => (float)now;
     }
 
     public enum LogType { Log }
