@@ -46,7 +46,7 @@ namespace UnityEngine
         public static T MakePrefab<T>(T obj) where T : Object
         {
             GameObject root = obj as GameObject ?? (obj as Component).gameObject;
-            foreach (Transform t in root.GetComponentsInChildrenAll())
+            foreach (Transform t in Hierarchy(root))
             {
                 t.gameObject.isPrefab = true;
                 Scene.objects.Remove(t.gameObject);
@@ -54,11 +54,11 @@ namespace UnityEngine
             return obj;
         }
 
-        static IEnumerable<Transform> GetComponentsInChildrenAll(this GameObject g)
+        static IEnumerable<Transform> Hierarchy(GameObject g)
         {
             yield return g.transform;
             foreach (Transform child in g.transform)
-                foreach (Transform t in child.gameObject.GetComponentsInChildrenAll()) yield return t;
+                foreach (Transform t in Hierarchy(child.gameObject)) yield return t;
         }
 
         /// <summary>Destroys everything in the scene and starts the clock again.</summary>

@@ -6,9 +6,8 @@ namespace UnityEngine
     public class Collider2D : Behaviour
     {
         public bool isTrigger;
-        public Vector2 offset;
 
-        internal Vector2 Center => (Vector2)transform.position + offset;
+        internal Vector2 Center => transform.position;
         internal Vector2 Scale => new Vector2(Math.Abs(transform.lossyScale.x), Math.Abs(transform.lossyScale.y));
         internal virtual Vector2 HalfSize => new Vector2(Scale.x / 2, Scale.y / 2);
         internal virtual float Radius => -1;
