@@ -5,7 +5,8 @@ using System.Linq;
 using UnityEngine;
 
 /// <summary>
-/// The host's part: builds one game's objects and plays it from commands typed one a line.
+/// The host's part: builds one game's objects and plays it from commands typed one a line,
+/// until the game has logged die(N).
 /// </summary>
 public static class Program
 {
@@ -21,9 +22,11 @@ public static class Program
         Host.Clear();
         Games.All[args[0]]();
         Console.WriteLine("started " + args[0] + "; " + Usage);
+        bool over = false;
+        Application.logMessageReceived += (message, stackTrace, type) => over |= message.StartsWith("die(");
         Host.Step();
         string line;
-        while ((line = Console.ReadLine()) != null)
+        while (!over && (line = Console.ReadLine()) != null)
         {
             line = line.Trim();
             if (line.Length == 0 || line.StartsWith("#")) continue;

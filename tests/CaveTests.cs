@@ -25,6 +25,10 @@ public class CaveTests : Play
     {
         CaveGame.Build();
         Host.Step();
+        GameObject rock = Named("rock(Clone)").First();
+        rock.transform.rotation = Quaternion.Euler(0, 0, 30);
+        Host.Step();
+        Assert.Equal(Quaternion.identity, rock.GetComponent<ObjectSequence>().CurrentChild.transform.GetChild(0).rotation);
         foreach (List<GameObject> same in Pairs())
         {
             for (int i = 0; i + 1 < same.Count; i += 2)

@@ -13,7 +13,9 @@ public static class CaveGame
         game.badFX = Parts.Clip("bad");
         game.lifeHUD = Parts.Lives(3);
         game.rockPrefab = Host.MakePrefab(Parts.Sequence("rock", null, 2, look: l => l.AddComponent<BoxCollider2D>().size = new Vector2(1.5f, 1.5f)).gameObject);
-        game.symbolPrefab = Host.MakePrefab(Parts.Sequence("symbols", null, 16).gameObject);
+        GameObject symbols = Parts.Sequence("symbols", null, 16).gameObject;
+        symbols.AddComponent<SymbolController>();
+        game.symbolPrefab = Host.MakePrefab(symbols);
         game.matchEffectPrefab = Parts.Effect("match", 0.5f);
         game.goodEffectPrefab = Parts.Effect("stars", 1.5f);
         return game;

@@ -12,7 +12,7 @@ public static class GlobesGame
         GlobeGame game = Parts.Obj<GlobeGame>("SCRIPT");
         game.goodFX = Parts.Clip("good");
         game.clickFX = Parts.Clip("click");
-        game.goodEffectPrefab = Parts.Effect("stars", 1);
+        game.goodEffectPrefab = Parts.Effect("stars", 2.5f);
         game.greenSmokeEffectPrefab = Parts.Effect("greenSmoke", 0.5f);
         game.redSmokeEffectPrefab = Parts.Effect("redSmoke", 0.5f);
         game.redEffectObjectPrefab = Host.MakePrefab(Parts.Obj("redEffect"));

@@ -16,6 +16,7 @@ public static class WormGame
         worm.poofEffectPrefab = Parts.Effect("poof", 0.5f);
         worm.circlePrefab = Host.MakePrefab(Parts.Obj<TailController>("circle").gameObject);
         worm.numbers = new[] { Parts.Sequence("units", worm.transform, 10, -0.05f), Parts.Sequence("tens", worm.transform, 10, -0.1f) };
+        worm.numbers[1].gameObject.SetActive(false);
         CircleCollider2D mouth = worm.gameObject.AddComponent<CircleCollider2D>();
         mouth.isTrigger = true;
 
