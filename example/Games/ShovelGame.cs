@@ -37,11 +37,11 @@ public static class ShovelGame
         return game;
     }
 
-    /// <summary>The first term and the result have two digit slots, the others one.</summary>
+    /// <summary>The first term has two digit slots, the others one.</summary>
     static ObjectSequenceNumberDisplay[] Terms(Transform form, int count)
     {
         ObjectSequenceNumberDisplay[] terms = new ObjectSequenceNumberDisplay[count];
-        for (int i = 0; i < count; i++) terms[i] = Parts.Number("term" + i, form, i == 0 || i == count - 1 ? 2 : 1, -3 + i * 2);
+        for (int i = 0; i < count; i++) terms[i] = Parts.Number("term" + i, form, i == 0 ? 2 : 1, -3 + i * 2);
         return terms;
     }
 }
