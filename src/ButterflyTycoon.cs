@@ -359,7 +359,7 @@ public class ButterflyTycoon : MainGameScript {
     void MovePlayer(Vector3 moveToPos) {
         playerTransform.DOKill();
         // Travel time depends on distance, so walking speed stays constant.
-        float goTime = timeCalc.calcTime(moveToPos, playerTransform.position);
+        float goTime = timeCalc.calcTime(new Vector3(moveToPos.x, playerTransform.position.y, playerTransform.position.z), playerTransform.position);
         if (moveToPos.x > playerTransform.position.x)
         {
             if (!playerRenderer.flipX)

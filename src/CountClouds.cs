@@ -82,6 +82,15 @@ public class CountClouds : MainGameScript {
         if (type == MouseEventType.DOWN && canClick)
         {
             //CHECK THE RESULT
+            // A shown slot left empty is an incomplete answer, whatever digit it held before.
+            foreach (ObjectSequence oSeq in new ObjectSequence[] { aNumbers[0], aNumbers[1], bNumber, resultNumbers[0], resultNumbers[1] })
+            {
+                if (oSeq.transform.parent.gameObject.activeSelf && !oSeq.gameObject.activeSelf)
+                {
+                    BadResult();
+                    return;
+                }
+            }
             int aNrResult = 0;
             // The tens slot is active only when a has two digits, so the entered value is tens *
             // 10 + ones, for example 1 and 3 give 13.

@@ -72,7 +72,7 @@ public class SphereNumberGame : MainGameScript {
     [ReadOnly]
     public int Asked = 0;
     public int ToAsk;
-    public bool CanClick = true;
+    public bool CanClick = false;
     
     private List<Number> UsedNumbers = new List<Number>();
     public struct Number

@@ -66,6 +66,21 @@ public class CloudsTests : Play
     }
 
     [Fact]
+    public void ShownSlotLeftEmptyIsABadAnswer()
+    {
+        CountClouds game = CloudsGame.Build();
+        Host.Step();
+        var (a, b, result) = Question(game);
+        Fill("a", a, a >= 10);
+        Fill("bSlot", b);
+        Fill("result", result, result >= 10);
+        Tap(Find("eraser"));
+        Tap(Find("OK"));
+        Assert.Equal(2, Lives);
+        Assert.DoesNotContain("GOOD RESULT", log);
+    }
+
+    [Fact]
     public void DigitGoesOnlyIntoAnEmptySelectedSlotAndNotZeroIntoTens()
     {
         CloudsGame.Build();
