@@ -51,7 +51,7 @@ public class BirdsSpawner : MonoBehaviour
                 pos = new Vector3(Random.Range(minX, maxX), minY);
             }
 
-            ObjectSequence bird = Instantiate(Birds, pos, Quaternion.identity) as ObjectSequence;
+            ObjectSequence bird = Instantiate(Birds, pos, Quaternion.identity);
             bird.setCurrentChildIndex(BirdRnd.getRandom(false));
             yield return new WaitForSeconds(delay);
         }

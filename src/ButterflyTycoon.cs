@@ -79,7 +79,7 @@ public class ButterflyTycoon : MainGameScript {
 
         // Divides the bar's travel of 5.828 world units evenly over the win count. For example, 20
         // butterflies move the bar about 0.291 units each.
-        proggresBarIncreaseRate = 5.828f / (float)butterflyNeededToWin;
+        proggresBarIncreaseRate = 5.828f / butterflyNeededToWin;
         playerOriginalY = playerTransform.position.y;
         
         playerAnimator.Play("staying_front_felina");

@@ -32,7 +32,7 @@ public class CandyCrushElement : MonoBehaviour {
         if (isExploding) return;
 
         sRenderer.enabled = false;
-        GameObject explosion = (GameObject)Instantiate(explodeEffectPrefab, transform.position, Quaternion.identity);
+        GameObject explosion = Instantiate(explodeEffectPrefab, transform.position, Quaternion.identity);
         StartCoroutine(delayDoneEvent(explosion));
         isExploding = true;
     }

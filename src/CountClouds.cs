@@ -96,17 +96,17 @@ public class CountClouds : MainGameScript {
             // 10 + ones, for example 1 and 3 give 13.
             if (!aNumbers[1].transform.parent.gameObject.activeSelf)
             {
-                aNrResult = (int)aNumbers[0].CurrentChildIndex;
+                aNrResult = aNumbers[0].CurrentChildIndex;
             }
             else {
-                aNrResult = (int)aNumbers[1].CurrentChildIndex * 10 + (int)aNumbers[0].CurrentChildIndex;
+                aNrResult = aNumbers[1].CurrentChildIndex * 10 + aNumbers[0].CurrentChildIndex;
             }
             if (aNrResult != aNr)
             {
                 BadResult();
                 return;
             }
-            if ((int)bNumber.CurrentChildIndex != bNr)
+            if (bNumber.CurrentChildIndex != bNr)
             {
                 BadResult();
                 return;
@@ -114,11 +114,11 @@ public class CountClouds : MainGameScript {
             int resultNrResult = 0;
             if (!resultNumbers[1].transform.parent.gameObject.activeSelf)
             {
-                resultNrResult = (int)resultNumbers[0].CurrentChildIndex;
+                resultNrResult = resultNumbers[0].CurrentChildIndex;
             }
             else
             {
-                resultNrResult = (int)resultNumbers[1].CurrentChildIndex * 10 + (int)resultNumbers[0].CurrentChildIndex;
+                resultNrResult = resultNumbers[1].CurrentChildIndex * 10 + resultNumbers[0].CurrentChildIndex;
             }
             if (resultNrResult != resultNr)
             {

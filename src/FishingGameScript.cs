@@ -139,7 +139,7 @@ public class FishingGameScript : MainGameScript
         PelicanNumber.setNumber(pelicanNumberIndex);
         // Reads the units digit from the display; for 27, UnitIndex is 7 and a is 20, and the
         // target equation is "20 + 7".
-        UnitIndex = (int) PelicanNumber.numbers[1].CurrentChildIndex;
+        UnitIndex = PelicanNumber.numbers[1].CurrentChildIndex;
         a = PelicanNumber.currentNumber - UnitIndex;
         GetEquation(a, UnitIndex);
 

@@ -135,11 +135,11 @@ public class GatherEquationScript : MainGameScript
             Destroy(cadruObj);
             if (resultNumber < 10)
             {
-                cadruObj = Instantiate(Cadru, Numbers[2].numbers[1].transform.position, Quaternion.identity) as GameObject;
+                cadruObj = Instantiate(Cadru, Numbers[2].numbers[1].transform.position, Quaternion.identity);
             }
             else
             {
-                cadruObj = Instantiate(Cadru, Numbers[2].numbers[0].transform.position, Quaternion.identity) as GameObject;
+                cadruObj = Instantiate(Cadru, Numbers[2].numbers[0].transform.position, Quaternion.identity);
             }
             cadruObj.transform.parent = MyEquation;
 
@@ -215,11 +215,11 @@ public class GatherEquationScript : MainGameScript
         if (resultNumber < 10)
         {
             Numbers[2].numbers[1].transform.localPosition = new Vector3(Numbers[2].numbers[1].transform.localPosition.x - moveIndex, Numbers[2].numbers[1].transform.localPosition.y, 0f);
-            cadruObj = Instantiate(Cadru, Numbers[2].numbers[1].transform.position, Quaternion.identity) as GameObject;
+            cadruObj = Instantiate(Cadru, Numbers[2].numbers[1].transform.position, Quaternion.identity);
         }
         else
         {
-            cadruObj = Instantiate(Cadru, Numbers[2].numbers[0].transform.position, Quaternion.identity) as GameObject;
+            cadruObj = Instantiate(Cadru, Numbers[2].numbers[0].transform.position, Quaternion.identity);
         }
         cadruObj.transform.parent = MyEquation;
     }
@@ -258,7 +258,7 @@ public class GatherEquationScript : MainGameScript
 
                         Destroy(cadruObj);
                         // After the tens digit is typed, the frame moves to the units slot.
-                        cadruObj = Instantiate(Cadru, Numbers[2].numbers[1].transform.position, Quaternion.identity) as GameObject;
+                        cadruObj = Instantiate(Cadru, Numbers[2].numbers[1].transform.position, Quaternion.identity);
 
                         numIndex++;
                         if (numIndex >= 2)
@@ -290,11 +290,11 @@ public class GatherEquationScript : MainGameScript
         int tResult;
         if (resultNumber >= 10)
         {
-            tResult = (int)(Numbers[2].numbers[0].CurrentChildIndex * 10 + Numbers[2].numbers[1].CurrentChildIndex);
+            tResult = Numbers[2].numbers[0].CurrentChildIndex * 10 + Numbers[2].numbers[1].CurrentChildIndex;
         }
         else
         {
-            tResult = (int)Numbers[2].numbers[1].CurrentChildIndex;
+            tResult = Numbers[2].numbers[1].CurrentChildIndex;
         }
         Numbers[2].currentNumber = tResult;
 
@@ -370,11 +370,11 @@ public class GatherEquationScript : MainGameScript
                 Debug.Log("Bad!...Try again");
                 if (resultNumber >= 10)
                 {
-                    cadruObj = Instantiate(Cadru, Numbers[2].numbers[0].transform.position, Quaternion.identity) as GameObject;
+                    cadruObj = Instantiate(Cadru, Numbers[2].numbers[0].transform.position, Quaternion.identity);
                 }
                 else
                 {
-                    cadruObj = Instantiate(Cadru, Numbers[2].numbers[1].transform.position, Quaternion.identity) as GameObject;
+                    cadruObj = Instantiate(Cadru, Numbers[2].numbers[1].transform.position, Quaternion.identity);
                 }
 
                 sManager.Play(badFXClip);

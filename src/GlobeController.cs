@@ -98,62 +98,62 @@ public class GlobeController : MonoBehaviour
         if (globeNumber >= 100)
         {
             // Enable third digit object if not enabled
-            if (!numbers[(int)globe.CurrentChildIndex][2].gameObject.activeSelf)
+            if (!numbers[globe.CurrentChildIndex][2].gameObject.activeSelf)
             {
                 // The digit arrays are indexed by the globe's current look (CurrentChildIndex), so
                 // every colour variant keeps its own digit objects and only the shown set is
                 // updated.
-                numbers[(int)globe.CurrentChildIndex][2].gameObject.SetActive(true);
+                numbers[globe.CurrentChildIndex][2].gameObject.SetActive(true);
             }
             // Reflact third digit on number
-            numbers[(int)globe.CurrentChildIndex][2].setCurrentChildIndex(globeNumber / 100);
+            numbers[globe.CurrentChildIndex][2].setCurrentChildIndex(globeNumber / 100);
 
             // Get the last two digits
             int lastTwo = globeNumber % 100;
 
             // Reflact second digit on number
-            numbers[(int)globe.CurrentChildIndex][1].setCurrentChildIndex(lastTwo / 10);
+            numbers[globe.CurrentChildIndex][1].setCurrentChildIndex(lastTwo / 10);
             // Reflact first digit on number
-            numbers[(int)globe.CurrentChildIndex][0].setCurrentChildIndex(lastTwo % 10);
+            numbers[globe.CurrentChildIndex][0].setCurrentChildIndex(lastTwo % 10);
         }
         // 2-digit numnber or 1
         else
         {
             // Disable third digit object if enabled
-            if (numbers[(int)globe.CurrentChildIndex][2].gameObject.activeSelf)
+            if (numbers[globe.CurrentChildIndex][2].gameObject.activeSelf)
             {
                 // Numbers are capped at 31 elsewhere, but this branch still shows a hundreds
                 // digit, e.g. 123 gives 1, 2, 3.
-                numbers[(int)globe.CurrentChildIndex][2].gameObject.SetActive(false);
+                numbers[globe.CurrentChildIndex][2].gameObject.SetActive(false);
             }
 
             // 2-digit number
             if(globeNumber >= 10)
             {
                 // Enable second digit object if not enabled
-                if (!numbers[(int)globe.CurrentChildIndex][1].gameObject.activeSelf)
+                if (!numbers[globe.CurrentChildIndex][1].gameObject.activeSelf)
                 {
-                    numbers[(int)globe.CurrentChildIndex][1].gameObject.SetActive(true);
+                    numbers[globe.CurrentChildIndex][1].gameObject.SetActive(true);
                 }
 
                 // Reflact second digit on number
-                numbers[(int)globe.CurrentChildIndex][1].setCurrentChildIndex(globeNumber / 10);
+                numbers[globe.CurrentChildIndex][1].setCurrentChildIndex(globeNumber / 10);
 
                 // Reflact first digit on number
-                numbers[(int)globe.CurrentChildIndex][0].setCurrentChildIndex(globeNumber % 10);
+                numbers[globe.CurrentChildIndex][0].setCurrentChildIndex(globeNumber % 10);
             }
             else
             {
                 // Disable second digit object if enabled
-                if (numbers[(int)globe.CurrentChildIndex][1].gameObject.activeSelf)
+                if (numbers[globe.CurrentChildIndex][1].gameObject.activeSelf)
                 {
                     // Zero and negative values land here; the first digit is set straight from
                     // globeNumber with no clamping.
-                    numbers[(int)globe.CurrentChildIndex][1].gameObject.SetActive(false);
+                    numbers[globe.CurrentChildIndex][1].gameObject.SetActive(false);
                 }
 
                 // Reflact first digit on number
-                numbers[(int)globe.CurrentChildIndex][0].setCurrentChildIndex(globeNumber);
+                numbers[globe.CurrentChildIndex][0].setCurrentChildIndex(globeNumber);
             }
         }
     }

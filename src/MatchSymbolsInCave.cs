@@ -56,7 +56,7 @@ public class MatchSymbolsInCave : MainGameScript {
         for (int i = 0; i < rocksToInstantiate; i++)
         {
             Vector3 rockPos = GetRockCoords();
-            GameObject rock = Instantiate(rockPrefab, rockPos, Quaternion.identity) as GameObject;
+            GameObject rock = Instantiate(rockPrefab, rockPos, Quaternion.identity);
             ObjectSequence rockSequence = rock.GetComponent<ObjectSequence>();
             // The pool is reset before each draw so getRandom always has a value to return,
             // however many rocks are placed.
@@ -65,7 +65,7 @@ public class MatchSymbolsInCave : MainGameScript {
                 rndRock.randomRule.Reset();
             }
             rockSequence.setCurrentChildIndex(rndRock.getRandom(false));
-            GameObject symbol = Instantiate(symbolPrefab, rockPos, Quaternion.identity) as GameObject;
+            GameObject symbol = Instantiate(symbolPrefab, rockPos, Quaternion.identity);
             // The symbol is parented to the rock's visible child, so the Destroy(target) on a
             // match removes the symbol as well.
             symbol.transform.parent = rockSequence.CurrentChild.transform;
@@ -81,16 +81,16 @@ public class MatchSymbolsInCave : MainGameScript {
             rocks.Add(rock);
 
             Vector3 rockPos2 = GetRockCoords();
-            GameObject rock2 = Instantiate(rockPrefab, rockPos2, Quaternion.identity) as GameObject;
+            GameObject rock2 = Instantiate(rockPrefab, rockPos2, Quaternion.identity);
             ObjectSequence rockSequence2 = rock2.GetComponent<ObjectSequence>();
             // The twin rock copies both the rock variant and the symbol index from the first rock,
             // which makes each pair an exact visual match.
-            rockSequence2.setCurrentChildIndex((int)rockSequence.CurrentChildIndex);
-            GameObject symbol2 = Instantiate(symbolPrefab, rockPos2, Quaternion.identity) as GameObject;
+            rockSequence2.setCurrentChildIndex(rockSequence.CurrentChildIndex);
+            GameObject symbol2 = Instantiate(symbolPrefab, rockPos2, Quaternion.identity);
             symbol2.transform.parent = rockSequence2.CurrentChild.transform;
             ObjectSequence symbolSequence2 = symbol2.GetComponent<ObjectSequence>();
             rockSequence2.CurrentChild.GetOrAddComponent<MouseEventSystem>().MouseEvent += RockClicked;
-            symbolSequence2.setCurrentChildIndex((int)symbolSequence.CurrentChildIndex);
+            symbolSequence2.setCurrentChildIndex(symbolSequence.CurrentChildIndex);
             rocks.Add(rock2);
         }
         canClick = true;
@@ -203,7 +203,7 @@ public class MatchSymbolsInCave : MainGameScript {
         {
             if (t.name.Contains("symbols"))
             {
-                index = (int)t.gameObject.GetComponent<ObjectSequence>().CurrentChildIndex;
+                index = t.gameObject.GetComponent<ObjectSequence>().CurrentChildIndex;
                 break;
             }
         }

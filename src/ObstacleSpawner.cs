@@ -28,7 +28,7 @@ public class ObstacleSpawner : MonoBehaviour
         {
             Vector3 pos = new Vector3(minX, Random.Range(minY, maxY));
 
-            ObjectSequence obst = Instantiate(Obstacle, pos, Quaternion.identity) as ObjectSequence;
+            ObjectSequence obst = Instantiate(Obstacle, pos, Quaternion.identity);
             obst.setCurrentChildIndex(ObstacleRnd.getRandom(false));
             yield return new WaitForSeconds(delay);
         }
