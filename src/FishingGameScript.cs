@@ -204,12 +204,9 @@ public class FishingGameScript : MainGameScript
     private Equation GetEquation(int a, int b)
     {
         Equation eq;
-        String B = a.ToString();
-        String A = b.ToString();
-        
         eq = new Equation
         {
-            eq = B + " + " + A
+            eq = a + " + " + b
         };
         MyEquation.Add(eq);
         return eq;

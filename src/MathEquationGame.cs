@@ -127,11 +127,8 @@ public class MathEquationGame : MainGameScript {
                 EquationSequence[1].setNumber(number_2);
                 eq_Result = number_1 + number_2;
 
-                string _number_1 = number_1.ToString();
-                string _number_2 = number_2.ToString();
-
                 newEquation = new Equation {
-                    equation = _number_1 + " + " + _number_2
+                    equation = number_1 + " + " + number_2
                 };
 
             } while (eq_Result >= 10 || UsedEquations.Contains(newEquation));
@@ -186,12 +183,8 @@ public class MathEquationGame : MainGameScript {
 
                 eq_Result = number_1 + number_2 + number_3;
 
-                string _number_1 = number_1.ToString();
-                string _number_2 = number_2.ToString();
-                string _number_3 = number_3.ToString();
-
                 newEquation = new Equation {
-                    equation = _number_1 + " + " + _number_2 + " + " + _number_3
+                    equation = number_1 + " + " + number_2 + " + " + number_3
                 };
 
             } while (eq_Result >= 10 || UsedEquations.Contains(newEquation));

@@ -242,8 +242,7 @@ public class SphereNumberGame : MainGameScript {
     IEnumerator FadewGlow(GameObject glow)
     {
         yield return new WaitForSeconds(.3f);
-        var gl = glow.GetComponent<ParticleSystem>();
-        var main = gl.main;
+        var main = glow.GetComponent<ParticleSystem>().main;
         // Shrinks the glow from size 20 down to 0 over 21 steps of 0.05 s, about 1 s, then removes
         // it.
         for (int i = 20; i >= 0; i--)
