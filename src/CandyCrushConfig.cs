@@ -24,9 +24,9 @@ public class CandyCrushConfig : MonoBehaviour {
     public static CandyCrushConfig getInstance() {
         if (instance == null) {
             Debug.Log("Creating default config!");
-            var testGO = new GameObject();
-            testGO.name = "CandyCrushConfig";
-            instance = testGO.AddComponent<CandyCrushConfig>();
+            var configGO = new GameObject();
+            configGO.name = "CandyCrushConfig";
+            instance = configGO.AddComponent<CandyCrushConfig>();
         }
         return instance;
     }

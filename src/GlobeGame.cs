@@ -135,22 +135,22 @@ public class GlobeGame : EduUtils.Interface.MainGameScript
     void AIMove()
     {
         // Get all AI globes only
-        List<int> toOtherColliders = new List<int>();
+        List<int> aiGlobeIndexes = new List<int>();
         // AI globes are collected by index so that one can be picked at random; a globe the player
         // has just won stops attacking straight away.
         for (int i = 0; i < globeControllers.Length; i++)
         {
             if (!globeControllers[i].isPlayersGlobe)
             {
-                toOtherColliders.Add(i);
+                aiGlobeIndexes.Add(i);
             }
         }
 
         // If there are more than 0 AI globes, do the AI logic
-        if (toOtherColliders.Count > 0)
+        if (aiGlobeIndexes.Count > 0)
         {
             // Randomize a globe to send from
-            AIGlobeToAttackIndex = toOtherColliders[Random.Range(0, toOtherColliders.Count)];
+            AIGlobeToAttackIndex = aiGlobeIndexes[Random.Range(0, aiGlobeIndexes.Count)];
 
             // Trying the rounde down half of the globe's current number to be stable than round up
             amountToSendValue = Mathf.FloorToInt(globeControllers[AIGlobeToAttackIndex].globeNumber * 0.5f);

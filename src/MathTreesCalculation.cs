@@ -55,7 +55,7 @@ public class MathTreesCalculation : MainGameScript {
     SoundManager sManager;
     SoundClip ClickFXClip, GoodFXClip, BadFXClip;
 
-    MyEquations temp;
+    MyEquations drawnEquation;
 
     void Start() {
 
@@ -98,10 +98,10 @@ public class MathTreesCalculation : MainGameScript {
 
             do {
                 DoCalculation(SimpleCalculation);
-            } while (GetResult() || CalculatedEquations.Contains(temp)); // We don't allow eqs that have already been put up or have results < 1
+            } while (GetResult() || CalculatedEquations.Contains(drawnEquation)); // We don't allow eqs that have already been put up or have results < 1
 
 
-            CalculatedEquations.Add(temp);
+            CalculatedEquations.Add(drawnEquation);
 
             SimpleCalculation[2].numbers[0].transform.DOScale(0, 0); // Actually we don't need result animation behind shovels
 
@@ -111,10 +111,10 @@ public class MathTreesCalculation : MainGameScript {
 
             do {
                 DoCalculation(MultipleCalculation);
-            } while (GetResult() || CalculatedEquations.Contains(temp));
+            } while (GetResult() || CalculatedEquations.Contains(drawnEquation));
 
 
-            CalculatedEquations.Add(temp);
+            CalculatedEquations.Add(drawnEquation);
 
             MultipleCalculation[3].numbers[0].transform.DOScale(0, 0); // Actually we don't need result animation behind shovels
 
@@ -228,8 +228,8 @@ public class MathTreesCalculation : MainGameScript {
             ThisCalc[i].setNumber(Number);
         }
 
-        // This call also fills temp and Result, which the caller's while condition then checks
-        // again.
+        // This call also fills drawnEquation and Result, which the caller's while condition then
+        // checks again.
         GetResult();
     }
 
@@ -243,7 +243,7 @@ public class MathTreesCalculation : MainGameScript {
             secondN = SimpleCalculation[1].currentNumber;
             Result = firstN - secondN;
             string eqString = firstN.ToString() + " - " + secondN.ToString();
-            temp = new MyEquations {
+            drawnEquation = new MyEquations {
                 eqString = eqString
             };
 
@@ -260,7 +260,7 @@ public class MathTreesCalculation : MainGameScript {
             Result = firstN - secondN - thirdN;
             string eqString = firstN.ToString() + " - " + secondN.ToString() + " - " + thirdN.ToString();
 
-            temp = new MyEquations {
+            drawnEquation = new MyEquations {
                 eqString = eqString
             };
             return (Result <= 0 || secondN > 5);
@@ -362,9 +362,9 @@ public class MathTreesCalculation : MainGameScript {
         }
     }
 
-    void ResetNumber(int number, ObjectSequenceNumberDisplay[] arr) {
+    void ResetNumber(int currIndex, ObjectSequenceNumberDisplay[] arr) {
 
-        arr[number].numbers[0].transform.DOScale(0, 0.2f).SetDelay(1).OnComplete(() => {
+        arr[currIndex].numbers[0].transform.DOScale(0, 0.2f).SetDelay(1).OnComplete(() => {
             canClick = true;
             Debug.Log("Bad!");
         });

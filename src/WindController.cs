@@ -148,12 +148,12 @@ public class WindController : MainGameScript
         {
             targetIndex = System.Array.IndexOf(Winds, target);
             sManager.Play(ClickFXClip);
-            Vector3 se = new Vector3(target.transform.position.x, target.transform.position.y + moveIndex, 0.0f);
+            Vector3 borderPosition = new Vector3(target.transform.position.x, target.transform.position.y + moveIndex, 0.0f);
 
             // Only one border exists at a time, and it is created only when none is present.
             if(ThisBorder == null)
             {
-                ThisBorder = Instantiate(Border, se, Quaternion.identity);
+                ThisBorder = Instantiate(Border, borderPosition, Quaternion.identity);
             }
             
             wasClicked  = true;
@@ -233,17 +233,17 @@ public class WindController : MainGameScript
         ZeroWindsCollected.Clear();
 
         int overallPercentage = 0;
-        float realPercentage = 0;
+        float windDistance = 0;
 
         for(int i = 0; i < Winds.Length; i++)
         {
 
             for(int j = 0; j < Points.Length; j++)
             {
-                realPercentage = Vector3.Distance(Winds[i].transform.position, Points[j].transform.position);
-                // realPercentage is a distance in world units, not a percentage, so the >= 0 test
+                windDistance = Vector3.Distance(Winds[i].transform.position, Points[j].transform.position);
+                // windDistance is a distance in world units, never negative, so the >= 0 test
                 // always holds.
-                if(realPercentage <= distance && realPercentage >= 0.0f)
+                if(windDistance <= distance && windDistance >= 0.0f)
                 {
                     ZeroWindsCollected.Add(i);
                 }
