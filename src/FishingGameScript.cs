@@ -151,7 +151,7 @@ public class FishingGameScript : MainGameScript
             goodFishIndex = GetGoodFishsRnd.getRandom(false);
             // On the fourth pass the units fish is placed, using child 2; tens fish use child 0,
             // which the selection marker and the jump animation tell apart.
-            if (i >= 4)
+            if (i >= goodIndexFish)
             {
                 FishNumbers[goodFishIndex].setNumber(UnitIndex);
                 FishSequence[goodFishIndex].setCurrentChildIndex(2);
